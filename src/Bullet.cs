@@ -120,6 +120,7 @@ public class Bullet : MonoBehaviour {
         }
       }
     }
+    prevPoint = thisTransform.localPosition;
   }
 
   private void FireMe(GameObject newOwner, Vector3 position, Vector3 newVelocity) {

@@ -221,7 +221,7 @@ public class CameraController : MonoBehaviour {
       }
 
       if (Control.activeTouchCount == 1) {
-        if (Control.activeTouches[0].state == TouchState.Began) {
+        if (Control.activeTouches[0].state == TouchState.Begin) {
           startTouchPosition = Control.activeTouches[0].position;
         }
         if (Control.activeTouches[0].state == TouchState.End) {

@@ -56,7 +56,7 @@ public class Enemy : MonoBehaviour
 		rotators = base.transform.GetComponentsInChildren<TurretRotator>(true);
 		cannons = base.transform.GetComponentsInChildren<Cannon>(true);
 		engines = thisTransform.GetComponentsInChildren<EngineController>(true);
-		Compass.AddMark(base.transform);
+		Compass.AddMark(base.transform, true);
 		// Every started enemy counts once; Die or OnDestroy must take it off exactly once.
 		LevelController.EnemyCount++;
 	}

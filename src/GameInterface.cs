@@ -35,6 +35,7 @@ public class GameInterface : Interface
 		instance = this;
         // Registers and shows itself, which also unpauses motion and locks the cursor.
         Interface.OnShow<GameInterface>();
+        Music.game.Play();
 
 		enemyLabel = MapLabel(transform, "enemy_label");
 		readyToGoLabel = MapLabel(transform, "hyper_jump");

@@ -44,7 +44,7 @@ public class HyperJump : MonoBehaviour
 			instance.stars.enableEmission = true;
 			InertialObject.paused = true;
 			instance.startTimer = 3.6f;
-			ChangeCameraFOW.SetFow();
+			ChangeCameraFOW.SetFow(40f);
 		}
 	}
 	private void Update()

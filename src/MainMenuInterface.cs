@@ -23,6 +23,7 @@ public class MainMenuInterface : Interface
 	void Start()
 	{
 		Interface.OnShow<MainMenuInterface>();
+		Music.menu.Play();
 		
 		AddInterfaceButton(transform, new Vector3(0,2,0), "New game", NewGame);
 		AddInterfaceButton(transform, new Vector3(0,0,0), "Settings", ShowSettingsInterface);

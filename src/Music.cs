@@ -69,6 +69,7 @@ public class Music : MonoBehaviour
 		{
 			menu.Play(true, -1.0f);	
 		});
+		musicEnable = Settings.MusicEnabled;
 	}
 	
 	public static void SetVolume(float volume)

@@ -28,6 +28,7 @@ public class SettingsInterface : Interface
 	public void SwitchMusic()
 	{
 		Settings.MusicEnabled = !Settings.MusicEnabled;
+		Music.musicEnable = Settings.MusicEnabled;
 		Settings.Save();
 		music.SetText("Music " + (Settings.MusicEnabled ? "on" : "off"));
 		SoundEffects.Button.Play();
