@@ -238,7 +238,7 @@ namespace UnityEngine
 			catch (TargetInvocationException e)
 			{
 				Exception inner = e.InnerException;
-				Print(inner.GetType().Name + ": " + inner.Message + " (" + behaviour.GetType().Name + "." + message + ")");
+				Print(inner.GetType().Name + ": " + inner.Message + " (" + behaviour.GetType().Name + "." + message + ")" + inner.StackTrace);
 			}
 		}
 

@@ -49,6 +49,10 @@ namespace UnityEngine
 					CopyFields(from, (Component)pair.Value, map);
 				}
 			}
+			foreach (MonoBehaviour behaviour in clone.GetComponentsInChildren<MonoBehaviour>())
+			{
+				Engine.Awake(behaviour);
+			}
 			clone.transform.position = position;
 			clone.transform.rotation = rotation;
 			Engine.EndLoad();
