@@ -238,7 +238,7 @@ namespace UnityEngine
 			catch (TargetInvocationException e)
 			{
 				Exception inner = e.InnerException;
-				Print(inner.GetType().Name + ": " + inner.Message + " (" + behaviour.GetType().Name + "." + message + ")" + inner.StackTrace);
+				Print(inner.GetType().Name + ": " + inner.Message + " (" + behaviour.GetType().Name + "." + message + ")" + (inner.StackTrace ?? string.Empty).Split('\n')[0].TrimEnd());
 			}
 		}
 
