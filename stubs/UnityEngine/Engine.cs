@@ -133,7 +133,7 @@ namespace UnityEngine
 
 		/// <summary>
 		/// A game object takes its children and components with it; OnDestroy runs for each
-		/// behaviour that woke.
+		/// behaviour that woke, while all of them are still there.
 		/// </summary>
 		internal static void DestroyNow(Object obj)
 		{
@@ -141,28 +141,30 @@ namespace UnityEngine
 			{
 				return;
 			}
-			if (obj is GameObject go)
+			GameObject go = obj as GameObject;
+			Component[] parts = go != null ? go.GetComponentsInChildren<Component>(true) : obj is Component part ? new[] { part } : new Component[0];
+			foreach (MonoBehaviour behaviour in parts.OfType<MonoBehaviour>())
 			{
-				foreach (Transform child in go.transform.children.ToArray())
-				{
-					DestroyNow(child.gameObject);
-				}
-				foreach (Component component in go.components.ToArray().Reverse())
-				{
-					DestroyNow(component);
-				}
-				go.transform.SetParentLocal(null);
-			}
-			else if (obj is Component component)
-			{
-				if (component is MonoBehaviour behaviour && behaviour.awoken)
+				if (behaviour.awoken && !behaviour.destroyed)
 				{
 					Send(behaviour, "OnDestroy");
 				}
+			}
+			foreach (Component component in parts)
+			{
 				if (component is AudioSource source)
 				{
 					source.Stop();
 				}
+				component.destroyed = true;
+				component.gameObject.destroyed |= component is Transform;
+			}
+			if (go != null)
+			{
+				go.transform.SetParentLocal(null);
+			}
+			else if (obj is Component component)
+			{
 				component.gameObject.components.Remove(component);
 			}
 			obj.destroyed = true;
