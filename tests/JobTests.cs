@@ -155,6 +155,7 @@ public class JobTests : GameTest
 		Run("down Escape", "wait 0.1", "up Escape", "wait 0.5");
 		Assert.True(Shown<PauseInterface>());
 		Assert.True(InertialObject.paused);
+		Assert.False(Engine.HasQuit);
 		Run("click 640 420", "wait 0.5");
 		Assert.True(Shown<GameInterface>());
 		Assert.False(InertialObject.paused);

@@ -109,6 +109,16 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
+	public void BackKeyQuitsOnAndroidOnly()
+	{
+		NewGame();
+		Environment.SetEnvironmentVariable("RUNTIME_PLATFORM", "Android");
+		Run("down Escape", "wait 0.1");
+		Assert.True(Engine.HasQuit);
+		Assert.Equal(1, Count("quit"));
+	}
+
+	[Fact]
 	public void EnemyCountDropsOnceForDieAndForDestroy()
 	{
 		NewGame();

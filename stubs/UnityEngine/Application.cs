@@ -56,10 +56,16 @@ namespace UnityEngine
 			Engine.LoadLevel(name);
 		}
 
+		/// <summary>
+		/// The run ends after this frame.
+		/// </summary>
 		public static void Quit()
 		{
-			Engine.Print("quit");
-			Engine.quitting = true;
+			if (!Engine.quitting)
+			{
+				Engine.Print("quit");
+				Engine.quitting = true;
+			}
 		}
 	}
 
