@@ -104,6 +104,7 @@ public class JobTests : GameTest
 		Assert.Equal(2, LevelController.EnemyCount);
 		Assert.Equal(100, LevelController.Points);
 		Assert.Equal(1, Count("sound blow"));
+		Assert.Equal(2, GameObject.Find("compass").GetComponentsInChildren<MeshRenderer>().Count(r => r.sharedMaterial.name == "mark_enemy"));
 		Run("screen");
 		Assert.Contains("\"2\"", Printed);
 	}

@@ -142,7 +142,7 @@ namespace UnityEngine
 				return;
 			}
 			GameObject go = obj as GameObject;
-			Component[] parts = go != null ? go.GetComponentsInChildren<Component>(true) : obj is Component part ? new[] { part } : new Component[0];
+			Component[] parts = !(go is null) ? go.GetComponentsInChildren<Component>(true) : obj is Component part ? new[] { part } : new Component[0];
 			foreach (MonoBehaviour behaviour in parts.OfType<MonoBehaviour>())
 			{
 				if (behaviour.awoken && !behaviour.destroyed)
@@ -159,7 +159,7 @@ namespace UnityEngine
 				component.destroyed = true;
 				component.gameObject.destroyed |= component is Transform;
 			}
-			if (go != null)
+			if (!(go is null))
 			{
 				go.transform.SetParentLocal(null);
 			}
@@ -188,7 +188,7 @@ namespace UnityEngine
 			}
 			foreach (GameObject go in objects.ToArray())
 			{
-				if (!go.destroyed && go.transform.parent == null && !go.keep)
+				if (!go.destroyed && go.transform.parent is null && !go.keep)
 				{
 					DestroyNow(go);
 				}
@@ -208,7 +208,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in objects.ToArray())
 			{
-				if (go.transform.parent == null && !go.asset)
+				if (go.transform.parent is null && !go.asset)
 				{
 					DestroyNow(go);
 				}

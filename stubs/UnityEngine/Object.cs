@@ -176,7 +176,7 @@ namespace UnityEngine
 			get
 			{
 				Transform parent = transform.parent;
-				return activeSelf && (parent == null ? !asset : parent.gameObject.activeInHierarchy);
+				return activeSelf && (parent is null ? !asset : parent.gameObject.activeInHierarchy);
 			}
 		}
 
@@ -355,25 +355,25 @@ namespace UnityEngine
 				SetParentLocal(value);
 				position = worldPosition;
 				rotation = worldRotation;
-				Vector3 parentScale = value == null ? Vector3.one : value.lossyScale;
+				Vector3 parentScale = value is null ? Vector3.one : value.lossyScale;
 				localScale = new Vector3(worldScale.x / parentScale.x, worldScale.y / parentScale.y, worldScale.z / parentScale.z);
 			}
 		}
 
 		internal void SetParentLocal(Transform value)
 		{
-			if (parentTransform != null)
+			if (!(parentTransform is null))
 			{
 				parentTransform.children.Remove(this);
 			}
 			parentTransform = value;
-			if (value != null)
+			if (!(value is null))
 			{
 				value.children.Add(this);
 			}
 		}
 
-		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
+		public Transform root { get { return parentTransform is null ? this : parentTransform.root; } }
 
 		public int childCount { get { return children.Count; } }
 
@@ -389,19 +389,19 @@ namespace UnityEngine
 
 		public Vector3 lossyScale
 		{
-			get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
+			get { return parentTransform is null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
 		}
 
 		public Vector3 position
 		{
-			get { return parentTransform == null ? localPosition : parentTransform.TransformPoint(localPosition); }
-			set { localPosition = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
+			get { return parentTransform is null ? localPosition : parentTransform.TransformPoint(localPosition); }
+			set { localPosition = parentTransform is null ? value : parentTransform.InverseTransformPoint(value); }
 		}
 
 		public Quaternion rotation
 		{
-			get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
-			set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
+			get { return parentTransform is null ? localRotation : parentTransform.rotation * localRotation; }
+			set { localRotation = parentTransform is null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
 		}
 
 		public Vector3 eulerAngles
