@@ -234,7 +234,7 @@ public class JobTests : GameTest
 	{
 		ToMainMenu();
 		Transform rig = GameObject.Find("Control").transform;
-		Transform camera = rig.GetChild(0);
+		Transform camera = rig.FindChild("Main Camera");
 		Vector3 position = rig.position;
 		Run("mouse 600 300", "down Mouse0", "wait 0.1", "mouse 650 320", "wait 0.1", "up Mouse0", "wait 1");
 		Assert.True((rig.position - position).magnitude > 1);

@@ -84,7 +84,6 @@ namespace UnityEngine
 		public const float frameTime = 1.0f / 60.0f;
 		internal static float levelLoadTime;
 
-		public static int frameCount { get { return Engine.frameCount; } }
 		public static float deltaTime { get { return frameTime; } }
 		public static float time { get { return Engine.frameCount * frameTime; } }
 		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }

@@ -375,13 +375,6 @@ namespace UnityEngine
 
 		public Transform root { get { return parentTransform is null ? this : parentTransform.root; } }
 
-		public int childCount { get { return children.Count; } }
-
-		public Transform GetChild(int index)
-		{
-			return children[index];
-		}
-
 		public Transform FindChild(string childName)
 		{
 			return children.FirstOrDefault(c => c.name == childName);
