@@ -104,7 +104,7 @@ public static class Scenes
 		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
 	}
 
-	private static void Music()
+	private static void AddMusic()
 	{
 		foreach (string name in new[] { "menu_music", "game_music" })
 		{
@@ -167,7 +167,7 @@ public static class Scenes
 
 	private static void MainMenu()
 	{
-		Music();
+		AddMusic();
 		GameObject rig = new GameObject("Control");
 		rig.AddComponent<Control>();
 		rig.AddComponent<CameraController>();
@@ -177,7 +177,7 @@ public static class Scenes
 
 	private static void GameScene()
 	{
-		Music();
+		AddMusic();
 		GameObject gameInterface = new GameObject("GameInterface");
 		gameInterface.AddComponent<GameInterface>();
 		HudLabel(gameInterface.transform, "enemy_label", new Vector3(-5, 5, 0), ElementLink.Left, "0");
