@@ -20,7 +20,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1.0f;
-		public bool loop;
 		private float playTime;
 
 		public bool isPlaying { get; private set; }
@@ -58,11 +57,7 @@ namespace UnityEngine
 			if (isPlaying)
 			{
 				playTime += deltaTime;
-				if (playTime >= clip.length)
-				{
-					playTime = loop ? playTime - clip.length : 0;
-					isPlaying = loop;
-				}
+				isPlaying = playTime < clip.length;
 			}
 		}
 	}

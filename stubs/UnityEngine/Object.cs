@@ -130,16 +130,6 @@ namespace UnityEngine
 		{
 			return !(a == b);
 		}
-
-		public static implicit operator bool(Object obj)
-		{
-			return obj != null;
-		}
-
-		public override string ToString()
-		{
-			return name + " (" + GetType().Name + ")";
-		}
 	}
 
 	public sealed class GameObject : Object
