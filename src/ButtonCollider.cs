@@ -75,11 +75,17 @@ public class ButtonCollider : MonoBehaviour
 					touchId = -1;
 					break;	
 				}
+				else if(touchId == Input.touches[i].fingerId)
+				{
+					// The pressing finger was released off the button.
+					touchId = -1;
+				}
 			}
 		}
 		RaycastHit hit2;
-		// A mouse release over the button fires the action regardless of where the press began.
-		if( Input.GetMouseButtonUp(0))
+		// A mouse release over the button fires the action regardless of where the press began. A
+		// touch is also reported as the mouse, so with touches present only the touch path runs.
+		if( Input.touchCount == 0 && Input.GetMouseButtonUp(0))
 		{
 			if(buttonCollider.Raycast(InterfaceCamera.orthoCamera.ScreenPointToRay(Input.mousePosition), out hit2, SCREEN_RAY_LENGTH) && action != null)
 			{

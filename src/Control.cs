@@ -204,7 +204,7 @@ public class Control : MonoBehaviour
 			}
 			else
 			{
-				if (ctrlState == TouchState.Touch)
+				if (ctrlState == TouchState.Touch || ctrlState == TouchState.Begin)
 				{
 					ctrlState = TouchState.End;
 					EndTouch(1, screen * 0.5f);

@@ -23,7 +23,7 @@ public class FPS : MonoBehaviour
 	
 	void Start ()
 	{
-		timeA = Time.timeSinceLevelLoad;
+		timeA = Time.time;
 		textStyle.fontSize = 40;
 		DontDestroyOnLoad(this);
 	}
@@ -33,14 +33,14 @@ public class FPS : MonoBehaviour
 	{
 		// Counts frames in roughly one-second windows. The frame that closes a window is added
 		// back by the +1.
-		if(Time.timeSinceLevelLoad - timeA <= 1)
+		if(Time.time - timeA <= 1)
 		{
 			fps++;
 		}
 		else
 		{
 			lastFPS = fps + 1;
-			timeA = Time.timeSinceLevelLoad;
+			timeA = Time.time;
 			fps = 0;
 		}
 	}

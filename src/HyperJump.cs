@@ -23,7 +23,8 @@ public class HyperJump : MonoBehaviour
 	}
 	public static void Jump()
 	{
-		if (instance != null)
+		// A press during the departure or its loading fade does not start another jump.
+		if (instance != null && instance.timer <= 0f && !InertialObject.paused)
 		{
 			instance.gameObject.SetActive(value: true);
 			// Departure lasts 2.6 s: stars from 2 s left, fade to black over the last second, then

@@ -80,8 +80,7 @@ public class Interface : MonoBehaviour
 			// hide/show flicker.
 			if (stack[interfaceLevel] == hierarchy[typeof(T)]) return;//already shown
 
-			// Hides every level from this one up, then clears only levels above it before placing
-			// the new one.
+			// Hides and clears every level from this one up before placing the new one.
 			HideLevel(interfaceLevel);
 			ClearLevelStack(interfaceLevel);
 
@@ -91,9 +90,7 @@ public class Interface : MonoBehaviour
 		else
 		{
 			Create<T>();
-			// The recursive call uses the stored level, so a needLevel passed on first show is
-			// ignored.
-			OnShow<T>();
+			OnShow<T>(needLevel);
 		}
 	}
 
@@ -103,7 +100,10 @@ public class Interface : MonoBehaviour
 		for (int i = stack.Length-1; i >= fromLevel; i--)
 		{
 			if (stack[i] != null)
+			{
 				stack[i].OnHide();
+				stack[i] = null;
+			}
 		}
 	}
 

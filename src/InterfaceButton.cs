@@ -148,14 +148,20 @@ public class InterfaceButton : MonoBehaviour
 
 					break;
 				}
+				else if (touchId == Input.touches[i].fingerId)
+				{
+					// The pressing finger was released off the button.
+					touchId = -1;
+				}
 			}
 
 			i++;
 		}
 
 		// The mouse path fires on release alone and does not need the press to have started on the
-		// button.
-		if (Input.GetMouseButtonUp(0))
+		// button. A touch is also reported as the mouse, so with touches present only the touch
+		// path runs.
+		if (Input.touchCount == 0 && Input.GetMouseButtonUp(0))
 		{
 			if (buttonCollider.Raycast(InterfaceCamera.orthoCamera.ScreenPointToRay(Input.mousePosition), out hit, SCREEN_RAY_LENGTH))
 			{

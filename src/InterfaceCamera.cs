@@ -86,6 +86,7 @@ public class InterfaceCamera : MonoBehaviour
 		{
 			// Half-extents in world units: 1920x1080 with height 6 gives about (10.67, 6).
 			CameraSize = new Vector2(Screen.width, Screen.height) * (instance.cameraHeight / Screen.height);
+			screenSize = Screen.height;
 			Interface.UpdateInterface();
 		}
 

@@ -48,8 +48,8 @@ public class Settings
 
 	public static void Load(string fileName = DEFAULT_SETTINGS_FILE_NAME)
 	{
-		// A missing file falls back to the defaults (sound and music on); a present but unreadable
-		// file throws out of the static constructor.
+		// A missing file, or one that cannot be read as settings, falls back to the defaults (sound
+		// and music on).
 		if (File.Exists(Application.persistentDataPath + "/" + fileName))
 		{
 			XmlSerializer xs = new XmlSerializer(typeof(Settings));
@@ -58,7 +58,14 @@ public class Settings
 
 			// The "as" cast leaves the instance null if the root is not a Settings object, and the
 			// accessors would then throw.
-			instance = xs.Deserialize(s) as Settings;
+			try
+			{
+				instance = xs.Deserialize(s) as Settings;
+			}
+			catch (System.InvalidOperationException)
+			{
+				instance = new Settings();
+			}
 
 			s.Close();
 		}

@@ -23,6 +23,9 @@ public class JobTests : GameTest
 		Run("touch 1 640 360", "wait 0.1", "lift 1", "wait 1");
 		Assert.True(Shown<SettingsInterface>());
 		Assert.False(Shown<MainMenuInterface>());
+		// A device reports a tap as the mouse too: the toggle still switches once.
+		Run("mouse 640 480", "touch 2 640 480", "down Mouse0", "wait 0", "lift 2", "up Mouse0", "wait 0");
+		Assert.False(Settings.SoundEnabled);
 	}
 
 	[Fact]
@@ -143,6 +146,8 @@ public class JobTests : GameTest
 		KillAll();
 		Run("down H", "wait 0.1", "up H");
 		int life = Hero.Life;
+		// Presses during the departure and during its loading fade start no other jump.
+		Run("wait 1", "down H", "wait 0.1", "up H", "wait 1.6", "down H", "wait 0.1", "up H");
 		Run("wait 4");
 		Assert.Equal(2, LevelController.Level);
 		Assert.Equal(5, LevelController.EnemyCount);

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -27,6 +28,8 @@ public class RuleTests : GameTest
 		Interface.Create<PauseInterface>(1);
 		Interface.OnShow<PauseInterface>();
 		Assert.True(Shown<SettingsInterface>() && Shown<PauseInterface>());
+		Interface.OnShow<LoseInterface>(2);
+		Assert.True(Shown<PauseInterface>() && Shown<LoseInterface>());
 		Interface.OnShow<MainMenuInterface>();
 		Assert.True(Shown<MainMenuInterface>() && !Shown<SettingsInterface>() && !Shown<PauseInterface>());
 		// A repeated show of the interface already on its level does nothing.
@@ -149,6 +152,10 @@ public class RuleTests : GameTest
 		Settings.Load();
 		Assert.False(Settings.SoundEnabled);
 		Assert.True(Settings.MusicEnabled);
+		// A partly written file falls back to the defaults.
+		File.WriteAllText(Path.Combine(Application.persistentDataPath, "settings.xml"), "<Settings sound=\"fal");
+		Settings.Load();
+		Assert.True(Settings.SoundEnabled);
 	}
 
 	[Fact]
