@@ -34,8 +34,8 @@ public class Compass : MonoBehaviour {
       } else {
         markTransform = MeshSprite.Create(instance.transform, Vector2.one * 0.1f, Resources.Load<Material>("Materials/mark_asteroid")).transform;
       }
-      // Layer 8 holds the compass visuals, likely drawn by a separate camera.
-      markTransform.gameObject.layer = 8;
+      // The compass visuals are drawn by the interface camera.
+      markTransform.gameObject.layer = Interface.INTERFACE_LAYER;
       LineRenderer stripe = Utils.CreateGameObject(instance.transform, "line").GetOrCreateComponent<LineRenderer>();
       stripe.sharedMaterial = Resources.Load<Material>("Materials/compass_line");
       stripe.useWorldSpace = false;
@@ -44,7 +44,7 @@ public class Compass : MonoBehaviour {
       stripe.SetWidth(0.04f, 0.04f);
       stripe.SetPosition(0, Vector3.zero);
       stripe.SetPosition(1, Vector3.zero);
-      stripe.gameObject.layer = 8;
+      stripe.gameObject.layer = Interface.INTERFACE_LAYER;
       instance.marks.Add(new CompassMark(markedObject, markTransform, stripe));
     }
   }
@@ -96,10 +96,10 @@ public class Compass : MonoBehaviour {
     compassBase.localPosition = Vector3.zero;
     var quad = MeshSprite.Create(compassBase, Vector2.one * 3.2f, Resources.Load<Material>("Materials/compass"));
     quad.transform.localRotation = Quaternion.Euler(90, 0, 0);
-    quad.gameObject.layer = 8;
+    quad.gameObject.layer = Interface.INTERFACE_LAYER;
     quad = MeshSprite.Create(compassBase, Vector2.one * 3.2f, Resources.Load<Material>("Materials/compass"));
     quad.transform.localRotation = Quaternion.Euler(-90, 0, 0);
-    quad.gameObject.layer = 8;
+    quad.gameObject.layer = Interface.INTERFACE_LAYER;
   }
 
   void Update() {

@@ -15,7 +15,7 @@ public class Enemy : MonoBehaviour
 	/// </summary>
 	private const float fullReloadTime = 2f;
 	/// <summary>
-	/// Compared squared in Update as 4900 (70 * 70).
+	/// Compared squared in Update.
 	/// </summary>
 	private const float maxFireDistance = 70f;
 	private InertialObject massObject;
@@ -166,7 +166,7 @@ public class Enemy : MonoBehaviour
 		{
 			reloadTimer -= Time.deltaTime;
 		}
-		else if (vector.sqrMagnitude < 4900f && cannons != null && cannons.Length == 2)
+		else if (vector.sqrMagnitude < maxFireDistance * maxFireDistance && cannons != null && cannons.Length == 2)
 		{
 			Vector3 vector3 = Hero.Instance.thisTransform.localPosition - cannons[0].transform.position;
 			if (vector3.sqrMagnitude < (Hero.Instance.thisTransform.localPosition - cannons[1].transform.position).sqrMagnitude)
@@ -185,7 +185,7 @@ public class Enemy : MonoBehaviour
 			if (currentFiredAmmo <= 0)
 			{
 				currentFiredAmmo = maxFireAmmo;
-				reloadTimer = 2f;
+				reloadTimer = fullReloadTime;
 			}
 		}
 		if (rotateToNeed)

@@ -32,7 +32,7 @@ public class LoadingFader : MonoBehaviour
 		// objects.
 		faderRenderer = MeshSprite.Create(gameObject.transform, new Vector2(40, 40), Resources.Load<Material>("Materials/blank"));
 		faderRenderer.SetColor(color);
-		faderRenderer.gameObject.layer = 8;
+		faderRenderer.gameObject.layer = Interface.INTERFACE_LAYER;
 
 		transform.position = new Vector3(0, 0, -9.5f);
 

@@ -10,13 +10,13 @@ public class MainMenuInterface : Interface
 	{
 		Label gameButton = Label.Create(transform, position, text, 0.10f );
 		gameButton.SetColor(Color.white);
-		gameButton.gameObject.layer = 8;
+		gameButton.gameObject.layer = Interface.INTERFACE_LAYER;
 		ButtonCollider.AddToObject(gameButton.gameObject, new Vector3(6,1,1), action );
 		// The shadow is parented to the button, so it moves with it. It sits 0.05 right and down
 		// and 0.1 further back.
 		Label shadowButton = Label.Create(gameButton.transform, new Vector3(0.05f,-0.05f,0.1f), text, 0.10f );
 		shadowButton.SetColor( new Color(0,0,0,0.6f));
-		shadowButton.gameObject.layer = 8;
+		shadowButton.gameObject.layer = Interface.INTERFACE_LAYER;
 		return gameButton;
 	}
 	

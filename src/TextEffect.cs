@@ -4,7 +4,7 @@ using UnityEngine;
 public class TextEffect : MonoBehaviour
 {
 	private const float maxLifeTime = 1.8f;
-	private float lifeTimer = 1.8f;
+	private float lifeTimer = maxLifeTime;
 	private Label label;
 	private string text;
 	private Vector3 velocity;
@@ -17,7 +17,7 @@ public class TextEffect : MonoBehaviour
 		textEffect.color = color;
 		// Dividing by the 1.8 s lifetime makes moveUpVelocity the total rise over the effect's
 		// life, e.g. 2 units over 1.8 s.
-		textEffect.velocity = new Vector3(0f, moveUpVelocity / 1.8f, 0f);
+		textEffect.velocity = new Vector3(0f, moveUpVelocity / maxLifeTime, 0f);
 	}
 	private void Start()
 	{
@@ -37,13 +37,13 @@ public class TextEffect : MonoBehaviour
 				UnityEngine.Object.Destroy(base.gameObject);
 			}
 			// Fade-out over the last 0.36 s, fade-in over the first 0.36 s, fully opaque between.
-			if (lifeTimer < 1.8f - 1.44f)
+			if (lifeTimer < maxLifeTime - 1.44f)
 			{
-				color.a = lifeTimer / (1.8f - 1.44f);
+				color.a = lifeTimer / (maxLifeTime - 1.44f);
 			}
-			else if (lifeTimer > 1.8f - (1.8f - 1.44f))
+			else if (lifeTimer > maxLifeTime - (maxLifeTime - 1.44f))
 			{
-				color.a = (1.8f - lifeTimer) / (1.8f - 1.44f);
+				color.a = (maxLifeTime - lifeTimer) / (maxLifeTime - 1.44f);
 			}
 			else
 			{

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public static class Scenes
 {
-	private const int interfaceLayer = 8;
+	private const int interfaceLayer = Interface.INTERFACE_LAYER;
 	private const int asteroidLayer = 9;
 
 	public static void Register()
