@@ -40,23 +40,23 @@ public class Enemy : MonoBehaviour
 	private float rotationTimer = 0.6f;
 	private void Start()
 	{
-		massObject = Utils.GetOrCreateComponent<InertialObject>(base.gameObject);
+		massObject = gameObject.GetOrCreateComponent<InertialObject>();
 		massObject.needDecreaseInertion = true;
-		thisTransform = base.transform;
-		shieldCollider = base.gameObject.AddComponent<SphereCollider>();
+		thisTransform = transform;
+		shieldCollider = gameObject.AddComponent<SphereCollider>();
 		shieldCollider.radius = 2f;
 		// The visible model is a child prefab; Die recolours only its renderers.
-		dummy = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/enemy"), Vector3.zero, Quaternion.identity);
-		dummy.transform.parent = base.transform;
+		dummy = (GameObject)Instantiate(Resources.Load("Prefabs/enemy"), Vector3.zero, Quaternion.identity);
+		dummy.transform.parent = transform;
 		dummy.transform.localPosition = Vector3.zero;
-		shields = base.transform.GetComponentsInChildren<ShieldEffect>(true);
+		shields = transform.GetComponentsInChildren<ShieldEffect>(true);
 		thisTransform.localRotation = UnityEngine.Random.rotation;
 		needDirection = thisTransform.localRotation;
 		fromDirection = thisTransform.localRotation;
-		rotators = base.transform.GetComponentsInChildren<TurretRotator>(true);
-		cannons = base.transform.GetComponentsInChildren<Cannon>(true);
+		rotators = transform.GetComponentsInChildren<TurretRotator>(true);
+		cannons = transform.GetComponentsInChildren<Cannon>(true);
 		engines = thisTransform.GetComponentsInChildren<EngineController>(true);
-		Compass.AddMark(base.transform, true);
+		Compass.AddMark(transform, true);
 		// Every started enemy counts once; Die or OnDestroy must take it off exactly once.
 		LevelController.EnemyCount++;
 	}
@@ -65,21 +65,18 @@ public class Enemy : MonoBehaviour
 		shieldCollider.enabled = false;
 		LevelController.EnemyCount--;
 		// The component is removed after 0.2 s but the GameObject stays as a drifting wreck.
-		UnityEngine.Object.Destroy(this, 0.2f);
+		Destroy(this, 0.2f);
 		massObject.needDecreaseInertion = false;
 		massObject.AddRotantion(Quaternion.Euler(UnityEngine.Random.Range(-20f, 20f), UnityEngine.Random.Range(-20f, 20f), UnityEngine.Random.Range(-20f, 20f)));
-		int i;
-		for (i = 0; i < 30; i++)
+		for (int i = 0; i < 30; i++)
 		{
 			EmitController.Emit(thisTransform.position + UnityEngine.Random.insideUnitSphere * 1.2f, massObject.Velocity + UnityEngine.Random.insideUnitSphere, UnityEngine.Random.Range(0.3f, 0.5f), UnityEngine.Random.Range(0.1f, 2f));
 		}
-		MeshRenderer[] componentsInChildren = dummy.GetComponentsInChildren<MeshRenderer>();
-		foreach (MeshRenderer meshRenderer in componentsInChildren)
+		foreach (MeshRenderer meshRenderer in dummy.GetComponentsInChildren<MeshRenderer>())
 		{
 			meshRenderer.sharedMaterial = Resources.Load<Material>("Materials/dead_enemy");
 		}
-		ShieldEffect[] array = shields;
-		foreach (ShieldEffect shieldEffect in array)
+		foreach (ShieldEffect shieldEffect in shields)
 		{
 			shieldEffect.gameObject.SetActive(false);
 		}
@@ -91,7 +88,7 @@ public class Enemy : MonoBehaviour
 		{
 			SoundEffects.Blow2.Play();
 		}
-		Compass.RemoveMark(base.transform);
+		Compass.RemoveMark(transform);
 		LevelController.Points += 100;
 	}
 	/// <summary>
@@ -107,8 +104,7 @@ public class Enemy : MonoBehaviour
 	}
 	private void UseEngine(EngineController.EngineDirection engineDirection = EngineController.EngineDirection.Backward, float power = 1f)
 	{
-		EngineController[] array = engines;
-		foreach (EngineController engineController in array)
+		foreach (EngineController engineController in engines)
 		{
 			if (engineController.Direction == engineDirection)
 			{
@@ -122,7 +118,7 @@ public class Enemy : MonoBehaviour
 		// shield objects.
 		if (shields != null && currentShield < shields.Length)
 		{
-			Vector3 vector = collisionPoint - base.transform.position;
+			Vector3 vector = collisionPoint - transform.position;
 			float angle = Utils.GetAngle(new Vector2(vector.x, vector.z));
 			// Pitch comes from horizontal distance against height and yaw from the XZ direction;
 			// the +180 flips the effect to face the incoming hit.
@@ -154,8 +150,7 @@ public class Enemy : MonoBehaviour
 		vector2 = Quaternion.Inverse(thisTransform.localRotation) * vector2;
 		float angle = Utils.GetAngle(new Vector2(vector2.x, vector2.z));
 		float angle2 = Utils.GetAngle(new Vector2(new Vector2(vector2.x, vector2.z).magnitude, vector2.y));
-		TurretRotator[] array = rotators;
-		foreach (TurretRotator turretRotator in array)
+		foreach (TurretRotator turretRotator in rotators)
 		{
 			turretRotator.thisTransform.localEulerAngles = new Vector3(0f, angle - 90f, 0f);
 			turretRotator.aimTransform.localEulerAngles = new Vector3(0f, 0f, 90f - angle2);
@@ -171,12 +166,12 @@ public class Enemy : MonoBehaviour
 			Vector3 vector3 = Hero.Instance.thisTransform.localPosition - cannons[0].transform.position;
 			if (vector3.sqrMagnitude < (Hero.Instance.thisTransform.localPosition - cannons[1].transform.position).sqrMagnitude)
 			{
-				if (cannons[0].Fire(hitPoint, base.gameObject))
+				if (cannons[0].Fire(hitPoint, gameObject))
 				{
 					currentFiredAmmo--;
 				}
 			}
-			else if (cannons[1].Fire(hitPoint, base.gameObject))
+			else if (cannons[1].Fire(hitPoint, gameObject))
 			{
 				currentFiredAmmo--;
 			}
@@ -257,6 +252,6 @@ public class Enemy : MonoBehaviour
 	private void OnDrawGizmos()
 	{
 		Gizmos.color = Color.green;
-		Gizmos.DrawLine(base.transform.position, base.transform.position + hitPoint);
+		Gizmos.DrawLine(transform.position, transform.position + hitPoint);
 	}
 }

@@ -30,7 +30,7 @@ public class Game : MonoBehaviour
 		int i = 0;
 		while (i < num)
 		{
-			Utils.Create<Enemy>(base.transform, Random.insideUnitSphere * 50f, "Enemy_" + i);
+			Utils.Create<Enemy>(transform, Random.insideUnitSphere * 50f, "Enemy_" + i);
 			i++;
 		}
 	}
@@ -42,8 +42,8 @@ public class Game : MonoBehaviour
 		// centred near zero with up to 16 units of jitter.
 		while (i <= num)
 		{
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Enviroment/big_asteroid_" + Random.Range(0, 4)), new Vector3(Random.Range(-50, 50), ((float)i - (float)num * 0.5f) * 30f + (float)Random.Range(-16, 16), Random.Range(-50, 50)), Random.rotation);
-			gameObject.transform.parent = base.transform;
+			GameObject gameObject = (GameObject)Instantiate(Resources.Load("Enviroment/big_asteroid_" + Random.Range(0, 4)), new Vector3(Random.Range(-50, 50), (i - num * 0.5f) * 30f + Random.Range(-16, 16), Random.Range(-50, 50)), Random.rotation);
+			gameObject.transform.parent = transform;
 			gameObject.transform.localScale = Vector3.one * Random.Range(1f, 10f);
 			gameObject.name = "asteroid";
 			// Only the large asteroids get compass marks.
@@ -53,8 +53,8 @@ public class Game : MonoBehaviour
 		int j = 0;
 		while (j <= 30)
 		{
-			GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Enviroment/med_asteroid_" + Random.Range(0, 3)), new Vector3(Random.Range(-150, 150), Random.Range(-150, 150), Random.Range(-150, 150)), Random.rotation);
-			gameObject2.transform.parent = base.transform;
+			GameObject gameObject2 = (GameObject)Instantiate(Resources.Load("Enviroment/med_asteroid_" + Random.Range(0, 3)), new Vector3(Random.Range(-150, 150), Random.Range(-150, 150), Random.Range(-150, 150)), Random.rotation);
+			gameObject2.transform.parent = transform;
 			gameObject2.transform.localScale = Vector3.one * Random.Range(1f, 5f);
 			gameObject2.name = "asteroid";
 			j++;
@@ -64,8 +64,8 @@ public class Game : MonoBehaviour
 		{
 			// Random radius times a point inside the unit sphere scatters small asteroids within
 			// 600 units, denser toward the centre.
-			GameObject gameObject3 = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Enviroment/small_asteroid_" + Random.Range(0, 4)), Random.insideUnitSphere * Random.Range(0f, 600f), Random.rotation);
-			gameObject3.transform.parent = base.transform;
+			GameObject gameObject3 = (GameObject)Instantiate(Resources.Load("Enviroment/small_asteroid_" + Random.Range(0, 4)), Random.insideUnitSphere * Random.Range(0f, 600f), Random.rotation);
+			gameObject3.transform.parent = transform;
 			gameObject3.transform.localScale = Vector3.one * Random.Range(1f, 5f);
 			gameObject3.name = "asteroid";
 			k++;

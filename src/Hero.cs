@@ -42,16 +42,16 @@ public class Hero : MonoBehaviour
 	private void Awake()
 	{
 		instance = this;
-		thisTransform = base.transform;
+		thisTransform = transform;
 	}
 	private void Start()
 	{
-		massObject = Utils.GetOrCreateComponent<InertialObject>(base.gameObject);
+		massObject = gameObject.GetOrCreateComponent<InertialObject>();
 		massObject.needDecreaseInertion = true;
 		cannons = thisTransform.GetComponentsInChildren<Cannon>();
 		shields = thisTransform.GetComponentsInChildren<ShieldEffect>(true);
 		engines = thisTransform.GetComponentsInChildren<EngineController>(true);
-		shieldCollider = base.gameObject.AddComponent<SphereCollider>();
+		shieldCollider = gameObject.AddComponent<SphereCollider>();
 		shieldCollider.radius = 2f;
 		// Life carries over between levels through LevelController.
 		life = LevelController.Life;
@@ -60,8 +60,7 @@ public class Hero : MonoBehaviour
 	}
 	private void UseEngine(EngineController.EngineDirection engineDirection = EngineController.EngineDirection.Backward, float power = 1f)
 	{
-		EngineController[] array = engines;
-		foreach (EngineController engineController in array)
+		foreach (EngineController engineController in engines)
 		{
 			if (engineController.Direction == engineDirection)
 			{
@@ -75,7 +74,7 @@ public class Hero : MonoBehaviour
 		{
 			if (currentShield < shields.Length)
 			{
-				Vector3 vector = collisionPoint - base.transform.position;
+				Vector3 vector = collisionPoint - transform.position;
 				float angle = Utils.GetAngle(new Vector2(vector.x, vector.z));
 				shields[currentShield].transform.rotation = Quaternion.Euler(Utils.GetAngle(new Vector2(new Vector2(vector.x, vector.z).magnitude, vector.y)) + 180f, angle, 0f);
 				shields[currentShield].ShowEffect();
@@ -96,7 +95,7 @@ public class Hero : MonoBehaviour
 	}
 	private void Die()
 	{
-		UnityEngine.Object.Destroy(this, 0.2f);
+		Destroy(this, 0.2f);
 		if (UnityEngine.Random.Range(0, 100) < 50)
 		{
 			SoundEffects.Blow.Play();
@@ -191,7 +190,7 @@ public class Hero : MonoBehaviour
 			{
 				reloadTimer -= Time.deltaTime;
 			}
-			else if (currentCannon < cannons.Length && cannons[currentCannon].Fire(base.gameObject, massObject))
+			else if (currentCannon < cannons.Length && cannons[currentCannon].Fire(gameObject, massObject))
 			{
 				currentCannon++;
 				if (currentCannon >= cannons.Length)

@@ -17,16 +17,16 @@ public class HyperJump : MonoBehaviour
 		hyperCamera = GetComponent<Camera>();
 		stars = GetComponentInChildren<ParticleSystem>();
 		stars.enableEmission = false;
-		sprite = MeshSprite.Create(base.transform, new Vector3(0f, 0f, 10f), new Vector2(40f, 40f), Resources.Load<Material>("Materials/star_fader"));
+		sprite = MeshSprite.Create(transform, new Vector3(0f, 0f, 10f), new Vector2(40f, 40f), Resources.Load<Material>("Materials/star_fader"));
 		sprite.SetColor(new Color(0f, 0f, 0f, 0f));
-		base.gameObject.SetActive(value: false);
+		gameObject.SetActive(false);
 	}
 	public static void Jump()
 	{
 		// A press during the departure or its loading fade does not start another jump.
 		if (instance != null && instance.timer <= 0f && !InertialObject.paused)
 		{
-			instance.gameObject.SetActive(value: true);
+			instance.gameObject.SetActive(true);
 			// Departure lasts 2.6 s: stars from 2 s left, fade to black over the last second, then
 			// load the next scene.
 			instance.timer = 2.6f;
@@ -40,7 +40,7 @@ public class HyperJump : MonoBehaviour
 	{
 		if (instance != null)
 		{
-			instance.gameObject.SetActive(value: true);
+			instance.gameObject.SetActive(true);
 			instance.sprite.SetColor(new Color(0f, 0f, 0f, 1f));
 			instance.stars.enableEmission = true;
 			InertialObject.paused = true;
@@ -66,7 +66,7 @@ public class HyperJump : MonoBehaviour
 			{
 				InertialObject.paused = true;
 				sprite.SetColor(new Color(0f, 0f, 0f, 0f));
-				instance.gameObject.SetActive(value: false);
+				instance.gameObject.SetActive(false);
 				LoadingFader.Show(delegate
 				{
 					// Moved far away before loading, presumably out of the new scene's content
@@ -101,7 +101,7 @@ public class HyperJump : MonoBehaviour
 			if (startTimer <= 0f)
 			{
 				ChangeCameraFOW.Change(60f, 0.5f);
-				instance.gameObject.SetActive(value: false);
+				instance.gameObject.SetActive(false);
 			}
 		}
 	}

@@ -38,10 +38,10 @@ public class InterfaceElement : MonoBehaviour
 
 		// calculate new camera size
 		Vector2 cameraSize = new Vector2( 
-			(float)InterfaceCamera.orthoCamera.orthographicSize / screenHeight * screenWidth, 
+			InterfaceCamera.orthoCamera.orthographicSize / screenHeight * screenWidth, 
 			InterfaceCamera.orthoCamera.orthographicSize);
 		// In portrait the width/height ratio shrinks elements; landscape keeps scale 1.
-		float scaleValue = (float)screenWidth / (float)screenHeight;
+		float scaleValue = (float)screenWidth / screenHeight;
 
 		// calculate scales
 		if (scaleValue < 1)

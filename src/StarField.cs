@@ -40,11 +40,11 @@ public class StarField : MonoBehaviour
 			num = Random.Range(minSize, maxSize);
 			// Three random whole-degree turns about Z, Y and X spread the quads over the sphere;
 			// each quad starts on the +Z axis, so it always faces the centre.
-			q = Quaternion.AngleAxis(Random.Range(0, 360), new Vector3(0f, 0f, 1f)) * Quaternion.AngleAxis(Random.Range(0, 360), new Vector3(0f, 1f, 0f)) * Quaternion.AngleAxis(Random.Range(0, 360), new Vector3(1f, 0f, 0f));
+			q = Quaternion.AngleAxis(Random.Range(0, 360), Vector3.forward) * Quaternion.AngleAxis(Random.Range(0, 360), Vector3.up) * Quaternion.AngleAxis(Random.Range(0, 360), Vector3.right);
 			array[i * 4] = q * new Vector3(num, 0f, radius);
 			array[i * 4 + 1] = q * new Vector3(0f, num, radius);
-			array[i * 4 + 2] = q * new Vector3(0f - num, 0f, radius);
-			array[i * 4 + 3] = q * new Vector3(0f, 0f - num, radius);
+			array[i * 4 + 2] = q * new Vector3(-num, 0f, radius);
+			array[i * 4 + 3] = q * new Vector3(0f, -num, radius);
 			array2[i * 4] = new Vector2(0f, 0f);
 			array2[i * 4 + 1] = new Vector2(1f, 0f);
 			array2[i * 4 + 2] = new Vector2(1f, 1f);
@@ -69,8 +69,8 @@ public class StarField : MonoBehaviour
 	}
 	private void Awake()
 	{
-		meshFilter = Utils.GetOrCreateComponent<MeshFilter>(base.gameObject);
-		meshRenderer = Utils.GetOrCreateComponent<MeshRenderer>(base.gameObject);
+		meshFilter = gameObject.GetOrCreateComponent<MeshFilter>();
+		meshRenderer = gameObject.GetOrCreateComponent<MeshRenderer>();
 	}
 	private void Start()
 	{
@@ -111,7 +111,7 @@ public class StarField : MonoBehaviour
 			currentMaterial = material;
 			if (meshRenderer == null)
 			{
-				meshRenderer = base.gameObject.GetComponent<MeshRenderer>();
+				meshRenderer = gameObject.GetComponent<MeshRenderer>();
 			}
 			meshRenderer.material = material;
 		}
@@ -119,7 +119,7 @@ public class StarField : MonoBehaviour
 		{
 			if (meshFilter == null)
 			{
-				meshFilter = base.gameObject.GetComponent<MeshFilter>();
+				meshFilter = gameObject.GetComponent<MeshFilter>();
 			}
 			meshFilter.mesh = CreateMesh(radius);
 			// Each rebuild leaves the previous mesh unreferenced; unloading here keeps repeated

@@ -22,7 +22,7 @@ public class TextEffect : MonoBehaviour
 	private void Start()
 	{
 		faceCamera = MainCamera.mainCamera;
-		label = Label.Create(base.transform, Vector3.zero, text);
+		label = Label.Create(transform, Vector3.zero, text);
 		// Starts fully transparent; Update fades it in over the first 0.36 s.
 		color.a = 0f;
 		label.SetColor(color);
@@ -34,7 +34,7 @@ public class TextEffect : MonoBehaviour
 			lifeTimer -= Time.deltaTime;
 			if (lifeTimer < 0f)
 			{
-				UnityEngine.Object.Destroy(base.gameObject);
+				Destroy(gameObject);
 			}
 			// Fade-out over the last 0.36 s, fade-in over the first 0.36 s, fully opaque between.
 			if (lifeTimer < maxLifeTime - 1.44f)
@@ -51,9 +51,9 @@ public class TextEffect : MonoBehaviour
 			}
 			label.SetColor(color);
 		}
-		base.transform.localPosition += velocity * Time.deltaTime;
+		transform.localPosition += velocity * Time.deltaTime;
 		// Copies the camera rotation so the text always faces the view; faceCamera is set in
 		// Start, so Update relies on Start having run.
-		base.transform.localRotation = faceCamera.transform.rotation;
+		transform.localRotation = faceCamera.transform.rotation;
 	}
 }
