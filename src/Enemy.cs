@@ -27,7 +27,7 @@ public class Enemy : MonoBehaviour
 	private float life = 5f;
 	private int currentFiredAmmo;
 	private int maxFireAmmo = 10;
-	private Vector3 hitPoint = Vector3.zero;
+	private Vector3 heroDirection = Vector3.zero;
 	private float reloadTimer;
 	private Cannon[] cannons;
 	private EnemyState currentState;
@@ -118,11 +118,11 @@ public class Enemy : MonoBehaviour
 		// shield objects.
 		if (shields != null && currentShield < shields.Length)
 		{
-			Vector3 vector = collisionPoint - transform.position;
-			float angle = Utils.GetAngle(new Vector2(vector.x, vector.z));
+			Vector3 hitDirection = collisionPoint - transform.position;
+			float angle = Utils.GetAngle(new Vector2(hitDirection.x, hitDirection.z));
 			// Pitch comes from horizontal distance against height and yaw from the XZ direction;
 			// the +180 flips the effect to face the incoming hit.
-			shields[currentShield].transform.rotation = Quaternion.Euler(Utils.GetAngle(new Vector2(new Vector2(vector.x, vector.z).magnitude, vector.y)) + 180f, angle, 0f);
+			shields[currentShield].transform.rotation = Quaternion.Euler(Utils.GetAngle(new Vector2(new Vector2(hitDirection.x, hitDirection.z).magnitude, hitDirection.y)) + 180f, angle, 0f);
 			shields[currentShield].ShowEffect();
 			currentShield++;
 			if (currentShield >= shields.Length)
@@ -142,18 +142,18 @@ public class Enemy : MonoBehaviour
 		{
 			return;
 		}
-		Vector3 vector = Hero.Instance.thisTransform.localPosition - thisTransform.localPosition;
-		Vector3 vector2 = vector.normalized;
-		hitPoint = vector2;
+		Vector3 toHero = Hero.Instance.thisTransform.localPosition - thisTransform.localPosition;
+		Vector3 direction = toHero.normalized;
+		heroDirection = direction;
 		// Moves the direction to the hero into local space so turret angles are relative to the
 		// hull.
-		vector2 = Quaternion.Inverse(thisTransform.localRotation) * vector2;
-		float angle = Utils.GetAngle(new Vector2(vector2.x, vector2.z));
-		float angle2 = Utils.GetAngle(new Vector2(new Vector2(vector2.x, vector2.z).magnitude, vector2.y));
+		direction = Quaternion.Inverse(thisTransform.localRotation) * direction;
+		float angle = Utils.GetAngle(new Vector2(direction.x, direction.z));
+		float aimAngle = Utils.GetAngle(new Vector2(new Vector2(direction.x, direction.z).magnitude, direction.y));
 		foreach (TurretRotator turretRotator in rotators)
 		{
 			turretRotator.thisTransform.localEulerAngles = new Vector3(0f, angle - 90f, 0f);
-			turretRotator.aimTransform.localEulerAngles = new Vector3(0f, 0f, 90f - angle2);
+			turretRotator.aimTransform.localEulerAngles = new Vector3(0f, 0f, 90f - aimAngle);
 		}
 		// Reload keeps counting down while the hero is dead, so enemies stop firing rather than
 		// firing on a destroyed hero.
@@ -161,17 +161,17 @@ public class Enemy : MonoBehaviour
 		{
 			reloadTimer -= Time.deltaTime;
 		}
-		else if (vector.sqrMagnitude < maxFireDistance * maxFireDistance && cannons != null && cannons.Length == 2)
+		else if (toHero.sqrMagnitude < maxFireDistance * maxFireDistance && cannons != null && cannons.Length == 2)
 		{
-			Vector3 vector3 = Hero.Instance.thisTransform.localPosition - cannons[0].transform.position;
-			if (vector3.sqrMagnitude < (Hero.Instance.thisTransform.localPosition - cannons[1].transform.position).sqrMagnitude)
+			Vector3 fromFirstCannon = Hero.Instance.thisTransform.localPosition - cannons[0].transform.position;
+			if (fromFirstCannon.sqrMagnitude < (Hero.Instance.thisTransform.localPosition - cannons[1].transform.position).sqrMagnitude)
 			{
-				if (cannons[0].Fire(hitPoint, gameObject))
+				if (cannons[0].Fire(heroDirection, gameObject))
 				{
 					currentFiredAmmo--;
 				}
 			}
-			else if (cannons[1].Fire(hitPoint, gameObject))
+			else if (cannons[1].Fire(heroDirection, gameObject))
 			{
 				currentFiredAmmo--;
 			}
@@ -208,7 +208,7 @@ public class Enemy : MonoBehaviour
 			}
 			if (actionTime < 0f)
 			{
-				ChangeState(vector);
+				ChangeState(toHero);
 			}
 		}
 	}
@@ -229,8 +229,8 @@ public class Enemy : MonoBehaviour
 			currentState = EnemyState.MoveToHero;
 			rotateToNeed = true;
 			fromDirection = thisTransform.rotation;
-			// hitPoint is the normalized direction to the hero taken in the last Update.
-			needDirection = Quaternion.LookRotation(hitPoint);
+			// The direction to the hero as taken in the last Update.
+			needDirection = Quaternion.LookRotation(heroDirection);
 			rotationTimer = 0.6f;
 			actionTime = UnityEngine.Random.Range(1.2f, 2f);
 		}
@@ -252,6 +252,6 @@ public class Enemy : MonoBehaviour
 	private void OnDrawGizmos()
 	{
 		Gizmos.color = Color.green;
-		Gizmos.DrawLine(transform.position, transform.position + hitPoint);
+		Gizmos.DrawLine(transform.position, transform.position + heroDirection);
 	}
 }

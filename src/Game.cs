@@ -26,9 +26,9 @@ public class Game : MonoBehaviour
 	{
 		LevelController.EnemyCount = 0;
 		// Level n gives 2n + 1 enemies, e.g. level 2 gives 5.
-		int num = LevelController.Level * 2 + 1;
+		int enemiesCount = LevelController.Level * 2 + 1;
 		int i = 0;
-		while (i < num)
+		while (i < enemiesCount)
 		{
 			Utils.Create<Enemy>(transform, Random.insideUnitSphere * 50f, "Enemy_" + i);
 			i++;
@@ -36,27 +36,27 @@ public class Game : MonoBehaviour
 	}
 	private void CreateDummyCloud()
 	{
-		int num = Random.Range(7, 12);
+		int bigAsteroidCount = Random.Range(7, 12);
 		int i = 0;
-		// Inclusive bound, so num + 1 large asteroids are stacked along Y about 30 units apart,
-		// centred near zero with up to 16 units of jitter.
-		while (i <= num)
+		// Inclusive bound, so bigAsteroidCount + 1 large asteroids are stacked along Y about 30 units
+		// apart, centred near zero with up to 16 units of jitter.
+		while (i <= bigAsteroidCount)
 		{
-			GameObject gameObject = (GameObject)Instantiate(Resources.Load("Enviroment/big_asteroid_" + Random.Range(0, 4)), new Vector3(Random.Range(-50, 50), (i - num * 0.5f) * 30f + Random.Range(-16, 16), Random.Range(-50, 50)), Random.rotation);
-			gameObject.transform.parent = transform;
-			gameObject.transform.localScale = Vector3.one * Random.Range(1f, 10f);
-			gameObject.name = "asteroid";
+			GameObject bigAsteroid = (GameObject)Instantiate(Resources.Load("Enviroment/big_asteroid_" + Random.Range(0, 4)), new Vector3(Random.Range(-50, 50), (i - bigAsteroidCount * 0.5f) * 30f + Random.Range(-16, 16), Random.Range(-50, 50)), Random.rotation);
+			bigAsteroid.transform.parent = transform;
+			bigAsteroid.transform.localScale = Vector3.one * Random.Range(1f, 10f);
+			bigAsteroid.name = "asteroid";
 			// Only the large asteroids get compass marks.
-			Compass.AddMark(gameObject.transform, false);
+			Compass.AddMark(bigAsteroid.transform, false);
 			i++;
 		}
 		int j = 0;
 		while (j <= 30)
 		{
-			GameObject gameObject2 = (GameObject)Instantiate(Resources.Load("Enviroment/med_asteroid_" + Random.Range(0, 3)), new Vector3(Random.Range(-150, 150), Random.Range(-150, 150), Random.Range(-150, 150)), Random.rotation);
-			gameObject2.transform.parent = transform;
-			gameObject2.transform.localScale = Vector3.one * Random.Range(1f, 5f);
-			gameObject2.name = "asteroid";
+			GameObject mediumAsteroid = (GameObject)Instantiate(Resources.Load("Enviroment/med_asteroid_" + Random.Range(0, 3)), new Vector3(Random.Range(-150, 150), Random.Range(-150, 150), Random.Range(-150, 150)), Random.rotation);
+			mediumAsteroid.transform.parent = transform;
+			mediumAsteroid.transform.localScale = Vector3.one * Random.Range(1f, 5f);
+			mediumAsteroid.name = "asteroid";
 			j++;
 		}
 		int k = 0;
@@ -64,10 +64,10 @@ public class Game : MonoBehaviour
 		{
 			// Random radius times a point inside the unit sphere scatters small asteroids within
 			// 600 units, denser toward the centre.
-			GameObject gameObject3 = (GameObject)Instantiate(Resources.Load("Enviroment/small_asteroid_" + Random.Range(0, 4)), Random.insideUnitSphere * Random.Range(0f, 600f), Random.rotation);
-			gameObject3.transform.parent = transform;
-			gameObject3.transform.localScale = Vector3.one * Random.Range(1f, 5f);
-			gameObject3.name = "asteroid";
+			GameObject smallAsteroid = (GameObject)Instantiate(Resources.Load("Enviroment/small_asteroid_" + Random.Range(0, 4)), Random.insideUnitSphere * Random.Range(0f, 600f), Random.rotation);
+			smallAsteroid.transform.parent = transform;
+			smallAsteroid.transform.localScale = Vector3.one * Random.Range(1f, 5f);
+			smallAsteroid.name = "asteroid";
 			k++;
 		}
 	}

@@ -74,9 +74,9 @@ public class Hero : MonoBehaviour
 		{
 			if (currentShield < shields.Length)
 			{
-				Vector3 vector = collisionPoint - transform.position;
-				float angle = Utils.GetAngle(new Vector2(vector.x, vector.z));
-				shields[currentShield].transform.rotation = Quaternion.Euler(Utils.GetAngle(new Vector2(new Vector2(vector.x, vector.z).magnitude, vector.y)) + 180f, angle, 0f);
+				Vector3 hitDirection = collisionPoint - transform.position;
+				float angle = Utils.GetAngle(new Vector2(hitDirection.x, hitDirection.z));
+				shields[currentShield].transform.rotation = Quaternion.Euler(Utils.GetAngle(new Vector2(new Vector2(hitDirection.x, hitDirection.z).magnitude, hitDirection.y)) + 180f, angle, 0f);
 				shields[currentShield].ShowEffect();
 				currentShield++;
 				if (currentShield >= shields.Length)
@@ -121,10 +121,10 @@ public class Hero : MonoBehaviour
 	}
 	private void ChangeAmbient()
 	{
-		Vector3 vector = thisTransform.rotation * Vector3.forward;
+		Vector3 forward = thisTransform.rotation * Vector3.forward;
 		// Forward with a negative component sum turns toward the dark ambient colour, otherwise
 		// toward the brighter one.
-		if (vector.x + vector.y + vector.z < 0f)
+		if (forward.x + forward.y + forward.z < 0f)
 		{
 			ambiendLevel = 1f;
 		}
@@ -179,9 +179,9 @@ public class Hero : MonoBehaviour
 		{
 			massObject.AddRotantion(Quaternion.Euler(new Vector3(0f, 0f, -0.5f)));
 		}
-		float num = Input.GetAxis("Mouse Y");
-		float num2 = Input.GetAxis("Mouse X");
-		thisTransform.localRotation *= Quaternion.Euler(new Vector3(num * -2f, num2 * 2f, 0f));
+		float mouseY = Input.GetAxis("Mouse Y");
+		float mouseX = Input.GetAxis("Mouse X");
+		thisTransform.localRotation *= Quaternion.Euler(new Vector3(mouseY * -2f, mouseX * 2f, 0f));
 		if (Input.GetMouseButton(0))
 		{
 			// Reload only counts down while the button is held, so releasing the button keeps any

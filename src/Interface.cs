@@ -24,20 +24,20 @@ public class Interface : MonoBehaviour
 	/// </summary>
 	public Rect QuadRect(float x, float y, float w = 1.0f, float h = 1.0f)
 	{
-		float startX, i;
+		float startX, cellSize;
 		if (Screen.width > Screen.height)
 		{
 			startX = (Screen.width - Screen.height) / 2f;
-			i = Screen.height / 10.0f;
+			cellSize = Screen.height / 10.0f;
 
-			return new Rect(startX + x * i, y * i, w * i, h * i);
+			return new Rect(startX + x * cellSize, y * cellSize, w * cellSize, h * cellSize);
 		}
 		else
 		{
 			float startY = (Screen.height - Screen.width) / 2f;
-			float j = Screen.width / 10.0f;
+			float portraitCellSize = Screen.width / 10.0f;
 
-			return new Rect(x * j, startY + y * j, w * j, h * j);
+			return new Rect(x * portraitCellSize, startY + y * portraitCellSize, w * portraitCellSize, h * portraitCellSize);
 		}
 	}
 

@@ -29,42 +29,42 @@ public class StarField : MonoBehaviour
 	/// </summary>
 	private Mesh CreateMesh(float radius, int details = 18)
 	{
-		Quaternion q;
-		Vector3[] array = new Vector3[starsCount * 4];
-		Vector2[] array2 = new Vector2[starsCount * 4];
-		int[] array3 = new int[starsCount * 6];
+		Quaternion rotation;
+		Vector3[] vertices = new Vector3[starsCount * 4];
+		Vector2[] uv = new Vector2[starsCount * 4];
+		int[] triangles = new int[starsCount * 6];
 		int i;
-		float num;
+		float size;
 		for (i = 0; i < starsCount; i++)
 		{
-			num = Random.Range(minSize, maxSize);
+			size = Random.Range(minSize, maxSize);
 			// Three random whole-degree turns about Z, Y and X spread the quads over the sphere;
 			// each quad starts on the +Z axis, so it always faces the centre.
-			q = Quaternion.AngleAxis(Random.Range(0, 360), Vector3.forward) * Quaternion.AngleAxis(Random.Range(0, 360), Vector3.up) * Quaternion.AngleAxis(Random.Range(0, 360), Vector3.right);
-			array[i * 4] = q * new Vector3(num, 0f, radius);
-			array[i * 4 + 1] = q * new Vector3(0f, num, radius);
-			array[i * 4 + 2] = q * new Vector3(-num, 0f, radius);
-			array[i * 4 + 3] = q * new Vector3(0f, -num, radius);
-			array2[i * 4] = new Vector2(0f, 0f);
-			array2[i * 4 + 1] = new Vector2(1f, 0f);
-			array2[i * 4 + 2] = new Vector2(1f, 1f);
-			array2[i * 4 + 3] = new Vector2(0f, 1f);
+			rotation = Quaternion.AngleAxis(Random.Range(0, 360), Vector3.forward) * Quaternion.AngleAxis(Random.Range(0, 360), Vector3.up) * Quaternion.AngleAxis(Random.Range(0, 360), Vector3.right);
+			vertices[i * 4] = rotation * new Vector3(size, 0f, radius);
+			vertices[i * 4 + 1] = rotation * new Vector3(0f, size, radius);
+			vertices[i * 4 + 2] = rotation * new Vector3(-size, 0f, radius);
+			vertices[i * 4 + 3] = rotation * new Vector3(0f, -size, radius);
+			uv[i * 4] = new Vector2(0f, 0f);
+			uv[i * 4 + 1] = new Vector2(1f, 0f);
+			uv[i * 4 + 2] = new Vector2(1f, 1f);
+			uv[i * 4 + 3] = new Vector2(0f, 1f);
 		}
 		for (i = 0; i < starsCount; i++)
 		{
 			// Two triangles (0,2,1) and (0,3,2) per quad; this winding decides which side is
 			// front-facing, so swapping indices can hide every star.
-			array3[i * 6] = i * 4;
-			array3[i * 6 + 1] = i * 4 + 2;
-			array3[i * 6 + 2] = i * 4 + 1;
-			array3[i * 6 + 3] = i * 4;
-			array3[i * 6 + 4] = i * 4 + 3;
-			array3[i * 6 + 5] = i * 4 + 2;
+			triangles[i * 6] = i * 4;
+			triangles[i * 6 + 1] = i * 4 + 2;
+			triangles[i * 6 + 2] = i * 4 + 1;
+			triangles[i * 6 + 3] = i * 4;
+			triangles[i * 6 + 4] = i * 4 + 3;
+			triangles[i * 6 + 5] = i * 4 + 2;
 		}
 		Mesh mesh = new Mesh();
-		mesh.vertices = array;
-		mesh.uv = array2;
-		mesh.triangles = array3;
+		mesh.vertices = vertices;
+		mesh.uv = uv;
+		mesh.triangles = triangles;
 		return mesh;
 	}
 	private void Awake()
@@ -85,26 +85,26 @@ public class StarField : MonoBehaviour
 	/// </summary>
 	private void OnDrawGizmos()
 	{
-		bool flag = false;
+		bool changed = false;
 		if (currentRadius != radius)
 		{
 			currentRadius = radius;
-			flag = true;
+			changed = true;
 		}
 		if (currentMaxSize != maxSize)
 		{
 			currentMaxSize = maxSize;
-			flag = true;
+			changed = true;
 		}
 		if (currentMinSize != minSize)
 		{
 			currentMinSize = minSize;
-			flag = true;
+			changed = true;
 		}
 		if (currentCount != starsCount)
 		{
 			currentCount = starsCount;
-			flag = true;
+			changed = true;
 		}
 		if (currentMaterial != material)
 		{
@@ -115,7 +115,7 @@ public class StarField : MonoBehaviour
 			}
 			meshRenderer.material = material;
 		}
-		if (flag)
+		if (changed)
 		{
 			if (meshFilter == null)
 			{
