@@ -69,7 +69,7 @@ public class HyperJump : MonoBehaviour
 				instance.gameObject.SetActive(false);
 				LoadingFader.Show(delegate
 				{
-					// Moved far away before loading, presumably out of the new scene's content
+					// Moved far away before loading, out of the new scene's content
 					// until Game.Start repositions it.
 					Hero.Instance.thisTransform.localPosition = new Vector3(5000f, 5000f, 5000f);
 					Application.LoadLevel("gamescene");
