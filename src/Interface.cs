@@ -82,7 +82,6 @@ public class Interface : MonoBehaviour
 
 			// Hides and clears every level from this one up before placing the new one.
 			HideLevel(interfaceLevel);
-			ClearLevelStack(interfaceLevel);
 
 			stack[interfaceLevel] = hierarchy[typeof(T)];
 			stack[interfaceLevel].OnShow();
